@@ -95,6 +95,12 @@ public class ResourceManager : PersistentMonoBehaviour
 
     void AddStartingResources()
     {
+        resourceCount[eResources.wood] += startingWood;
+        resourceCount[eResources.food] += startingFood;
+        resourceCount[eResources.stone] += startingStone;
+        totalResources[eResources.wood] += startingWood;
+        totalResources[eResources.food] += startingFood;
+        totalResources[eResources.stone] += startingStone;
     }
 
     public int GetPower()

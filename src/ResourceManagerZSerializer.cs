@@ -35,11 +35,12 @@ public sealed class ResourceManagerZSerializer : ZSerializer.Internal.ZSerialize
 	}
 
 	/// <summary>
-	/// Writes the dictionary back as a plain Dictionary, then writes the scalar fields.
+	/// Writes the dictionaries back as plain Dictionaries, then writes the scalar fields.
 	/// </summary>
 	public override void RestoreValues(UnityEngine.Component component)
 	{
 		typeof(ResourceManager).GetField("resourceCount").SetValue(component, (Dictionary<ResourceManager.eResources, int>)resourceCount);
+		typeof(ResourceManager).GetField("totalResources").SetValue(component, (Dictionary<ResourceManager.eResources, int>)totalResources);
 		typeof(ResourceManager).GetField("power", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, power);
 		typeof(ResourceManager).GetField("startingWood", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, startingWood);
 		typeof(ResourceManager).GetField("startingFood", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, startingFood);
