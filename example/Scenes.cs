@@ -18,12 +18,13 @@ public static class Scenes
     public const int MainMenuScene = 0, HomeScene = 1;
     public const int HitLayer = 6, GroundLayer = 7, BodyLayer = 8;
 
-    /// <summary>Registers both scenes and the save library's scene group "Home".</summary>
+    /// <summary>Registers both scenes and the save library's settings: the scene group "Home", and Canvas saved with the scripts.</summary>
     public static void Register()
     {
         Host.RegisterScene(MainMenuScene, "MainMenu", BuildMainMenu);
         Host.RegisterScene(HomeScene, "Home", BuildHome);
         ZSerializer.ZSerializerSettings.Instance.sceneGroups["Home"] = new[] { HomeScene };
+        ZSerializer.ZSerializerSettings.Instance.unityComponentDataList.Add(new ZSerializer.UnityComponentData(typeof(Canvas)));
     }
 
     // ---- the game scene ----
@@ -83,8 +84,7 @@ public static class Scenes
         Set(music.AddComponent<MusicManager>(), "music", new List<AudioClip> { Clip("Village", 120) }, "actionMusic", new List<AudioClip> { Clip("Battle", 90) });
 
         var fade = new GameObject("SceneChanger");
-        fade.AddComponent<Animator>();
-        fade.AddComponent<SceneChanger>();
+        Set(fade.AddComponent<SceneChanger>(), "animator", fade.AddComponent<Animator>());
 
         // Camera rig: the camera looks down on the island; its listener's first child plays game sounds.
         var rig = new GameObject("CameraRig");
@@ -289,7 +289,7 @@ public static class Scenes
 
         var fade = new GameObject("SceneChanger");
         var fadeAnimator = fade.AddComponent<Animator>();
-        fade.AddComponent<SceneChanger>();
+        Set(fade.AddComponent<SceneChanger>(), "animator", fadeAnimator);
 
         var cameraObject = new GameObject("Main Camera") { tag = "MainCamera" };
         cameraObject.AddComponent<Camera>();

@@ -72,15 +72,15 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
-        /// <summary>Depth first from this object; inactive objects are skipped unless asked for, as in Unity.</summary>
+        /// <summary>Depth first from this object, which is always searched; inactive children are skipped unless asked for.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
             void Walk(GameObject go)
             {
-                if (!includeInactive && !go.activeInHierarchy) return;
                 found.AddRange(go.GetComponents<T>());
-                foreach (Transform child in go.transform) Walk(child.gameObject);
+                foreach (Transform child in go.transform)
+                    if (includeInactive || child.gameObject.activeSelf) Walk(child.gameObject);
             }
             Walk(this);
             return found.ToArray();
