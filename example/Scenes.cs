@@ -240,7 +240,7 @@ public static class Scenes
     static GameObject Blueprint(string name, GameObject building, Vector3 size, AudioClip completed)
     {
         GameObject blueprint = Host.Prefab(name + "Blueprint");
-        Child(blueprint, "Visuals");
+        GameObject visuals = Child(blueprint, "Visuals");
         GameObject ghost = Child(blueprint, "BlueprintVisuals");
         GameObject hit = Collider(blueprint, "Hit", HitLayer, size);
         Kinematic(hit);
@@ -249,7 +249,7 @@ public static class Scenes
         body.size = size;
         body.center = new Vector3(0, size.y / 2, 0);
         blueprint.AddComponent<AudioSource>().clip = completed;
-        Set(blueprint.AddComponent<BuildingProgress>(), "building", building, "bpVisuals", ghost, "VisualsStartPosition", -3f, "VisualsDistance", 3f);
+        Set(blueprint.AddComponent<BuildingProgress>(), "Visuals", visuals, "building", building, "bpVisuals", ghost, "VisualsStartPosition", -3f, "VisualsDistance", 3f);
         return blueprint;
     }
 
@@ -320,7 +320,7 @@ public static class Scenes
         Slider musicVolume = Slider(settings, "MusicVolume", new Rect(500, 780, 400, 40), settingsManager.SetMusicVolume);
         Slider(settings, "SFXVolume", new Rect(500, 720, 400, 40), settingsManager.SetSFXVolume);
         var quality = Panel(settings, "QualityDropdown", new Rect(500, 640, 400, 50)).AddComponent<TMP_Dropdown>();
-        quality.options = new List<TMP_Dropdown.OptionData> { new TMP_Dropdown.OptionData("Low"), new TMP_Dropdown.OptionData("Medium"), new TMP_Dropdown.OptionData("High") };
+        quality.AddOptions(new List<string>(QualitySettings.names));
         quality.onValueChanged.AddListener(settingsManager.SetQuality);
         var resolution = Panel(settings, "ResolutionDropdown", new Rect(500, 570, 400, 50)).AddComponent<TMP_Dropdown>();
         resolution.captionText = Text(resolution.gameObject, "Caption", new Rect(500, 570, 400, 50), "");
@@ -329,7 +329,7 @@ public static class Scenes
         fullScreen.onValueChanged.AddListener(settingsManager.SetFullScreen);
         Button(settings, "KeybindsButton", new Rect(1000, 780, 400, 60), settingsManager.HideShowKeybindScreen);
         Button(settings, "HelpButton", new Rect(1000, 700, 400, 60), settingsManager.HideShowHelpScreen);
-        Button(settings, "ReturnButton", new Rect(1000, 620, 400, 60), settingsManager.Return);
+        Button(settings, "ReturnButton", new Rect(1000, 620, 400, 60), settingsManager.HideShowSettingsScreen);
         Button(settings, "MainMenuButton", new Rect(1000, 540, 400, 60), settingsManager.ReturnToMainMenu);
         Button(settings, "WebsiteButton", new Rect(1000, 460, 400, 60), () => settingsManager.OpenURL("https://example.org/viking-settlement"));
         Button(settings, "DeleteSavesButton", new Rect(1000, 380, 400, 60), settingsManager.ShowWarning);

@@ -57,6 +57,10 @@ public class Health : PersistentMonoBehaviour
 			{
 				GetComponent<SFXManager>().PlayGameSoundEffect(4);
 			}
+			//Make sure not to keep a reference to the destroyed game object.
+			unitManager.RemoveFromAllLists(gameObject);
+			buildingManager.RemoveFromAllLists(gameObject);
+
 			// The attacker must have Attack, Movement and AgroRange, or this throws before the
 			// object is destroyed.
 			attacker.GetComponent<Attack>().SetTarget(null);
@@ -64,10 +68,6 @@ public class Health : PersistentMonoBehaviour
 			attacker.GetComponent<AgroRange>().CheckForEnemies();
 
 			musicManager.StopActionMusic();
-
-			//Make sure not to keep a reference to the destroyed game object.
-			unitManager.RemoveFromAllLists(gameObject);
-			buildingManager.RemoveFromAllLists(gameObject);
 
 			// The win check runs before the loss check, so when both hold in the same frame both
 			// end calls are made.

@@ -15,7 +15,7 @@ public class Movement : PersistentMonoBehaviour
 	[SerializeField]
 	private HumanAnimation humanAnimation;
 
-	private void Start()
+	private void Awake()
 	{
 		AssignValues();
 	}

@@ -188,6 +188,9 @@ namespace UnityEngine
             pendingScene = -1;
             FrameCount = 0;
             Application.quitRequested = false;
+            Application.openedURLs.Clear();
+            Screen.SetResolution(1920, 1080, true);
+            QualitySettings.SetQualityLevel(5);
         }
 
         // ---- input ----
