@@ -35,18 +35,6 @@ static class CombatPlay
     public static void Select(GameObject unit) => Play.ClickWorld(unit.transform.position);
     public static void Order(GameObject target) => Play.ClickWorld(target.transform.position, 1);
 
-    /// <summary>Presses the left button over one world point, drags to another and releases.</summary>
-    public static void Drag(Vector3 from, Vector3 to)
-    {
-        Host.SetMousePosition(Play.ScreenOf(from));
-        Host.SetMouseButton(0, true);
-        Host.Step();
-        Host.SetMousePosition(Play.ScreenOf(to));
-        Host.Step();
-        Host.SetMouseButton(0, false);
-        Host.Step();
-    }
-
     /// <summary>Runs frames until the condition holds or the seconds have passed; whether it holds.</summary>
     public static bool RunUntil(Func<bool> condition, float seconds)
     {
@@ -94,7 +82,7 @@ public class CombatJobTests
         GameObject boat = Play.Named("Boat");
         GameObject[] workers = CombatPlay.Workers();
 
-        CombatPlay.Drag(new Vector3(8, 0, -3), new Vector3(16, 0, 3));
+        Play.Drag(new Vector3(8, 0, -3), new Vector3(16, 0, 3));
         CombatPlay.Order(boat);
         Play.Seconds(0.5f);
         Assert.All(workers, w => Assert.False(w.activeSelf));
@@ -318,7 +306,7 @@ public class CombatRuleTests
     {
         Play.Open();
         GameObject archer = CombatPlay.Spawn("Archer", new Vector3(12, 0, 2));
-        CombatPlay.Drag(new Vector3(8, 0, -3), new Vector3(16, 0, 3));
+        Play.Drag(new Vector3(8, 0, -3), new Vector3(16, 0, 3));
         CombatPlay.Order(Play.Named("Boat"));
         Play.Seconds(0.5f);
 

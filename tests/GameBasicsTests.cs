@@ -18,20 +18,6 @@ static class GameBasics
 
     public static bool Circle(GameObject go) => go.transform.GetChild(0).gameObject.activeSelf;
 
-    /// <summary>Presses the left button over one world point, drags to another and returns what OnGUI drew meanwhile; then releases.</summary>
-    public static int Drag(Vector3 from, Vector3 to)
-    {
-        Host.SetMousePosition(Play.ScreenOf(from));
-        Host.SetMouseButton(0, true);
-        Host.Step();
-        Host.SetMousePosition(Play.ScreenOf(to));
-        Host.Step();
-        int drawn = Host.GuiDrawn.Count;
-        Host.SetMouseButton(0, false);
-        Host.Step();
-        return drawn;
-    }
-
     public static string Hud => $"{Play.Text("WoodCounter")}/{Play.Text("FoodCounter")}/{Play.Text("StoneCounter")}/{Play.Text("PowerCounter")}";
 
     /// <summary>Opens the building menu with the HUD button and picks the storehouse, the one build button unlocked at power 200.</summary>
@@ -113,7 +99,7 @@ public class GameBasicsJobTests
         Assert.True(GameBasics.Circle(second));
         Assert.False(GameBasics.Circle(first));
 
-        int drawn = GameBasics.Drag(new Vector3(7, 0, -4), new Vector3(17, 0, 4));
+        int drawn = Play.Drag(new Vector3(7, 0, -4), new Vector3(17, 0, 4));
         Assert.Equal(5, drawn); // the box and its four edges
         Assert.Equal(new HashSet<GameObject> { first, second, third }, GameBasics.Selected.ToHashSet());
         Assert.True(GameBasics.Circle(first) && GameBasics.Circle(second) && GameBasics.Circle(third));
@@ -233,7 +219,7 @@ public class GameBasicsJobTests
         Assert.True(blueprint.Visuals.activeSelf);
         Assert.Equal("800/0/900/200", GameBasics.Hud);
 
-        GameBasics.Drag(new Vector3(7, 0, -4), new Vector3(17, 0, 4));
+        Play.Drag(new Vector3(7, 0, -4), new Vector3(17, 0, 4));
         Assert.Equal(3, GameBasics.Selected.Count);
         Play.ClickWorld(site, 1);
         Play.Seconds(3);
