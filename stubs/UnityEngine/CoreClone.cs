@@ -76,9 +76,7 @@ namespace UnityEngine
             copy.transform.localScale = source.transform.localScale;
             foreach (Component c in source.components.Where(c => !c.destroyed && c is not Transform))
             {
-                var made = (Component)Activator.CreateInstance(c.GetType(), true);
-                copy.Attach(made);
-                if (made is MonoBehaviour mb) Host.Register(mb);
+                Component made = copy.Make(c.GetType());
                 if (made is Behaviour b) b.enabled = ((Behaviour)c).enabled;
                 map[c] = made;
                 pairs.Add((c, made));

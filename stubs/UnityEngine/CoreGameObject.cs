@@ -61,10 +61,17 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
+            Component c = Make(type);
+            if (activeInHierarchy) Host.Awaken(c);
+            return c;
+        }
+
+        /// <summary>A new component of that type on this object, its field initialisers run, not yet awake.</summary>
+        internal Component Make(Type type)
+        {
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             if (c is MonoBehaviour mb) Host.Register(mb);
-            if (activeInHierarchy) Host.Awaken(c);
             return c;
         }
 

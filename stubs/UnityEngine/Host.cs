@@ -68,8 +68,10 @@ namespace UnityEngine
         internal static int SceneCount => scenes.Count;
         internal static bool TryGetSceneIndex(string name, out int index)
         {
-            index = scenes.FirstOrDefault(s => s.Value.name == name).Key;
-            return scenes.Any(s => s.Value.name == name);
+            foreach (var s in scenes)
+                if (s.Value.name == name) { index = s.Key; return true; }
+            index = -1;
+            return false;
         }
 
         // ---- scenes and assets ----
