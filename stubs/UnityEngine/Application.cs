@@ -1,5 +1,4 @@
-// Stand-in for Unity's Application: the game always counts as playing, Quit and OpenURL are only
-// recorded for the host, and persistent data goes to a folder the host can choose.
+// Stand-in for Unity's Application: Quit and OpenURL are only recorded for the host, and persistent data goes to a folder the host can choose.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,8 +13,6 @@ namespace UnityEngine
         internal static bool quitRequested;
         /// <summary>Every URL passed to OpenURL, oldest first.</summary>
         internal static readonly List<string> openedURLs = new List<string>();
-
-        public static bool isPlaying => true;
 
         /// <summary>
         /// The host's choice if it set one, else UNITY_PERSISTENT_DATA_PATH if that is set, else a

@@ -23,13 +23,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         [field: SerializeField] public AudioClip clip { get; set; }
-        [field: SerializeField] public float volume { get; set; } = 1;
         [field: SerializeField] public bool loop { get; set; }
 
         bool playing;
         float startTime;
 
-        /// <summary>From Play until the clip's length has passed in unscaled time, or until Stop when looping.</summary>
+        /// <summary>From Play until the clip's length has passed in unscaled time, or for ever when looping.</summary>
         public bool isPlaying => playing && clip != null && isActiveAndEnabled && (loop || Time.unscaledTime - startTime < clip.length);
 
         /// <summary>Starts the clip from the beginning; a source without a clip, or disabled, does not play.</summary>
@@ -39,8 +38,6 @@ namespace UnityEngine
             playing = true;
             startTime = Time.unscaledTime;
         }
-
-        public void Stop() => playing = false;
     }
 
     public class AudioListener : Behaviour

@@ -19,7 +19,6 @@ namespace UnityEngine
         [NonSerialized] public string tag = "Untagged";
         [NonSerialized] public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -27,17 +26,12 @@ namespace UnityEngine
             Attach(ownTransform);
             registry.Add(this);
         }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         /// <summary>Every live scene object, inactive ones too (prefab assets are left out).</summary>
         internal static IEnumerable<GameObject> All => registry.Where(go => !go.destroyed && !go.IsAssetPart).ToArray();
         internal static void Forget(GameObject go) => registry.Remove(go);
 
         public Transform transform => ownTransform;
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         internal bool IsAssetPart => ownTransform.parent != null ? ownTransform.parent.gameObject.IsAssetPart : isAsset;
         public bool activeInHierarchy => active && !destroyed && (ownTransform.parent != null ? ownTransform.parent.gameObject.activeInHierarchy : !isAsset);
@@ -49,8 +43,6 @@ namespace UnityEngine
             active = value;
             if (was != activeInHierarchy) Host.ActivationChanged(this, !was);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         internal void Attach(Component c)
         {
@@ -76,7 +68,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
         /// <summary>Depth first from this object, which is always searched; inactive children are skipped unless asked for.</summary>
@@ -93,15 +84,6 @@ namespace UnityEngine
             return found.ToArray();
         }
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
 
         /// <summary>Active objects only, by name.</summary>
         public static GameObject Find(string name) => All.FirstOrDefault(go => go.activeInHierarchy && go.name == name);
@@ -118,15 +100,9 @@ namespace UnityEngine
         [NonSerialized] internal GameObject owner;
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
-        public string tag { get => owner.tag; set => owner.tag = value; }
         public override string name { get => owner.name; set => owner.name = value; }
-        public bool CompareTag(string t) => owner.tag == t;
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component
@@ -162,7 +138,6 @@ namespace UnityEngine
             c.Resume();
             return c;
         }
-        public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in Host.coroutines) if (c.owner == this) c.done = true;
@@ -170,8 +145,6 @@ namespace UnityEngine
 
         /// <summary>Calls the named method after delay seconds of scaled time, unless this script is destroyed first.</summary>
         public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.PendingInvoke(this, methodName, Time.time + time));
-        public void CancelInvoke() => Host.invokes.RemoveAll(i => i.owner == this);
-        public bool IsInvoking(string methodName) => Host.invokes.Any(i => i.owner == this && i.method == methodName);
     }
 
     public class YieldInstruction { }

@@ -8,14 +8,13 @@ namespace UnityEngine
     public static class Time
     {
         static double frameTime, fixedTime, unscaled;
-        static float frameDelta, unscaledDelta, scale = 1;
+        static float frameDelta, scale = 1;
         static bool inFixedStep;
 
         public static float time => (float)(inFixedStep ? fixedTime : frameTime);
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float unscaledTime => (float)unscaled;
-        public static float unscaledDeltaTime => unscaledDelta;
         public static float timeScale
         {
             get => scale;
@@ -28,7 +27,6 @@ namespace UnityEngine
 
         internal static void BeginFrame(float dt)
         {
-            unscaledDelta = dt;
             unscaled += dt;
             frameDelta = dt * scale;
             frameTime += frameDelta;
@@ -47,7 +45,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             frameTime = fixedTime = unscaled = 0;
-            frameDelta = unscaledDelta = 0;
+            frameDelta = 0;
             scale = 1;
             inFixedStep = false;
         }
@@ -76,15 +74,8 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static int sceneCountInBuildSettings => Host.SceneCount;
-
         /// <summary>Unloads the scene's objects and builds the scene with that build index, at the end of the frame when called inside one.</summary>
         public static void LoadScene(int sceneBuildIndex) => Host.LoadScene(sceneBuildIndex);
-        public static void LoadScene(string sceneName)
-        {
-            if (Host.TryGetSceneIndex(sceneName, out int index)) Host.LoadScene(index);
-            else Debug.LogError($"Scene '{sceneName}' couldn't be loaded because it has not been added to the build settings");
-        }
 
         public static Scene GetActiveScene() => new Scene { buildIndex = Host.ActiveSceneIndex, name = Host.ActiveSceneName };
     }

@@ -15,8 +15,6 @@ namespace UnityEngine.Events
         List<UnityAction> Listeners => listeners ??= new List<UnityAction>();
 
         public void AddListener(UnityAction call) => Listeners.Add(call);
-        public void RemoveListener(UnityAction call) => Listeners.RemoveAll(l => l == call);
-        public void RemoveAllListeners() => Listeners.Clear();
         /// <summary>Calls the listeners present when the call starts, in the order they were added.</summary>
         public void Invoke()
         {
@@ -31,8 +29,6 @@ namespace UnityEngine.Events
         List<UnityAction<T0>> Listeners => listeners ??= new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => Listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Listeners.RemoveAll(l => l == call);
-        public void RemoveAllListeners() => Listeners.Clear();
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in Listeners.ToArray()) call(arg0);

@@ -65,7 +65,6 @@ namespace UnityEngine
         public static string PersistentDataPath { get => Application.persistentDataPath; set => Application.persistentDataPath = value; }
         internal static int ActiveSceneIndex { get; private set; } = -1;
         internal static string ActiveSceneName => scenes.TryGetValue(ActiveSceneIndex, out var s) ? s.name : "";
-        internal static int SceneCount => scenes.Count;
         internal static bool TryGetSceneIndex(string name, out int index)
         {
             foreach (var s in scenes)

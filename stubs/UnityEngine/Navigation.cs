@@ -18,8 +18,6 @@ namespace UnityEngine.AI
 
     public static class NavMesh
     {
-        public const int AllAreas = -1;
-
         public static int GetAreaFromName(string areaName) => areaName == "Walkable" ? 0 : -1;
 
         /// <summary>The point of the ground plane under or over source, when it lies within maxDistance and the mask has the Walkable area.</summary>
@@ -38,14 +36,12 @@ namespace UnityEngine.AI
         [field: SerializeField] public float speed { get; set; } = 3.5f;
         [field: SerializeField] public float stoppingDistance { get; set; }
 
-        Vector3 target, currentVelocity;
+        Vector3 target;
         bool pathSet;
 
         /// <summary>Setting it is SetDestination; the point is taken down onto the ground plane.</summary>
         public Vector3 destination { get => target; set => SetDestination(value); }
-        public bool hasPath => pathSet;
         public float remainingDistance => pathSet ? Vector3.Distance(transform.position, target) : 0;
-        public Vector3 velocity => currentVelocity;
         public NavMeshPath path => new NavMeshPath();
         public bool isOnNavMesh => isActiveAndEnabled && Mathf.Abs(transform.position.y) < 0.01f;
 
@@ -57,11 +53,7 @@ namespace UnityEngine.AI
             return true;
         }
 
-        public void ResetPath()
-        {
-            pathSet = false;
-            currentVelocity = Vector3.zero;
-        }
+        public void ResetPath() => pathSet = false;
 
         /// <summary>Moves every agent that has a path one frame toward its destination.</summary>
         internal static void UpdateAgents(float dt)
@@ -74,7 +66,6 @@ namespace UnityEngine.AI
 
         void Step(float dt)
         {
-            currentVelocity = Vector3.zero;
             if (!pathSet || !isOnNavMesh || dt <= 0) return;
             Vector3 offset = target - transform.position;
             float distance = offset.magnitude;
@@ -83,7 +74,6 @@ namespace UnityEngine.AI
             float step = Mathf.Min(speed * dt, distance);
             transform.position += direction * step;
             transform.rotation = Quaternion.LookRotation(direction, Vector3.up);
-            currentVelocity = direction * (step / dt);
         }
     }
 }

@@ -12,10 +12,7 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        [SerializeField] bool m_Enabled = true;
         [field: SerializeField] public bool isTrigger { get; set; }
-
-        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 
         /// <summary>The Rigidbody on this object or on its nearest ancestor that has one.</summary>
         public Rigidbody attachedRigidbody
@@ -45,7 +42,7 @@ namespace UnityEngine
 
         internal virtual Vector3 LocalCenter => Vector3.zero;
         internal virtual Vector3 LocalSize => Vector3.zero;
-        internal bool Live => this != null && m_Enabled && gameObject.activeInHierarchy;
+        internal bool Live => this != null && gameObject.activeInHierarchy;
     }
 
     public class BoxCollider : Collider
@@ -127,7 +124,6 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider => hitCollider;
-        public Rigidbody rigidbody => hitCollider != null ? hitCollider.attachedRigidbody : null;
         /// <summary>The hit Rigidbody's transform when the collider has one, else the collider's.</summary>
         public Transform transform
         {
@@ -148,14 +144,12 @@ namespace UnityEngine
         public Collider collider { get; }
         public Rigidbody rigidbody { get; }
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-        public Transform transform => gameObject.transform;
     }
 
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = -1;
 
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 

@@ -10,8 +10,6 @@ namespace UnityEngine
         [field: SerializeField] public Color color { get; set; } = Color.white;
 
         public Material() { }
-        /// <summary>A copy of source's name and properties.</summary>
-        public Material(Material source) { name = source.name; color = source.color; }
     }
 
     /// <summary>Per-renderer property overrides, set on a renderer without touching its material.</summary>
@@ -22,7 +20,6 @@ namespace UnityEngine
         public void SetColor(string name, Color value) => colors[name] = value;
         /// <summary>Clear (all zero) when the block has no such colour.</summary>
         public Color GetColor(string name) => colors.TryGetValue(name, out Color value) ? value : default;
-        public void Clear() => colors.Clear();
 
         internal void CopyFrom(MaterialPropertyBlock other)
         {
@@ -33,28 +30,9 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
         [field: SerializeField] public Material sharedMaterial { get; set; }
 
-        bool ownsMaterial;
         readonly MaterialPropertyBlock block = new MaterialPropertyBlock();
-
-        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-
-        /// <summary>This renderer's own material: the first read swaps in a copy of the shared material.</summary>
-        public Material material
-        {
-            get
-            {
-                if (!ownsMaterial && sharedMaterial != null)
-                {
-                    sharedMaterial = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" };
-                    ownsMaterial = true;
-                }
-                return sharedMaterial;
-            }
-            set { sharedMaterial = value; ownsMaterial = true; }
-        }
 
         public void GetPropertyBlock(MaterialPropertyBlock properties) => properties.CopyFrom(block);
         public void SetPropertyBlock(MaterialPropertyBlock properties) => block.CopyFrom(properties);
@@ -84,9 +62,8 @@ namespace UnityEngine
             pixels = new Color[width * height];
         }
 
-        public void SetPixel(int x, int y, Color color) => pixels[Index(x, y)] = color;
         /// <summary>Coordinates outside the texture are clamped to its edge.</summary>
-        public Color GetPixel(int x, int y) => pixels[Index(x, y)];
+        public void SetPixel(int x, int y, Color color) => pixels[Index(x, y)] = color;
         /// <summary>Would upload the pixels to the GPU; here the pixels are already where they are read from.</summary>
         public void Apply() { }
 

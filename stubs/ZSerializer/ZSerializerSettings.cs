@@ -17,7 +17,6 @@ namespace ZSerializer
         /// <summary>Called at the end of RestoreValues with the snapshot and the restored component.</summary>
         public Action<Internal.ZSerializer, Component> OnDeserialize;
 
-        public UnityComponentData() { }
         public UnityComponentData(Type type, Action<Internal.ZSerializer, Component> onSerialize = null, Action<Internal.ZSerializer, Component> onDeserialize = null)
         {
             Type = type;
