@@ -62,6 +62,8 @@ public class Attack : PersistentMonoBehaviour
 		{
 			timeTillDamage = humanAnimation.GetTimeTillDamage();
 		}
+		// attackTargetPoint is not saved, so a restored building target has its point found again.
+		SetTarget(attackTarget);
 	}
 	private void Update()
 	{
@@ -197,13 +199,16 @@ public class Attack : PersistentMonoBehaviour
 	void FindNearestPointOnBuilding()
 	{
 		RaycastHit[] objectsHit = Physics.RaycastAll(transform.position, attackTarget.transform.position - transform.position);
+		// RaycastAll returns its hits in no set order, so the nearest matching hit is kept.
+		float nearestDistance = Mathf.Infinity;
 
 		foreach (var rayHit in objectsHit)
 		{
 			if (rayHit.collider.gameObject.transform.parent)
 			{
-				if (rayHit.collider.gameObject.transform.parent.gameObject == attackTarget)
+				if (rayHit.collider.gameObject.transform.parent.gameObject == attackTarget && rayHit.distance < nearestDistance)
 				{
+					nearestDistance = rayHit.distance;
 					if (movement != null)
 					{
 						movement.SetTarget(null);

@@ -84,6 +84,11 @@ public class BuildingManager : PersistentMonoBehaviour
         {
             buildingId = buildingID;
 
+            // A blueprint still being placed is replaced by the new one.
+            if (blueprintBuildingInstance != null && blueprintBuildingVisuals.activeSelf == false)
+            {
+                Destroy(blueprintBuildingInstance);
+            }
             blueprintBuildingInstance =
                 Instantiate(buildings[buildingID].building);
             blueprintBuildingVisuals =

@@ -31,9 +31,10 @@ public class BuildingProgress : PersistentMonoBehaviour
         buildingCompletedAudio = GetComponent<AudioSource>();
         isAllowedToBuild = true;
 
-        // The first child is assumed to be the visuals that rise as construction goes on.
+        // The first child is assumed to be the visuals that rise as construction goes on. A
+        // restored building keeps the height its saved progress has raised it to.
         Visuals = gameObject.transform.GetChild(0).gameObject;
-        Visuals.transform.localPosition = new Vector3(Visuals.transform.localPosition.x, VisualsStartPosition, Visuals.transform.localPosition.z);
+        Visuals.transform.localPosition = new Vector3(Visuals.transform.localPosition.x, VisualsStartPosition + Mathf.Abs(VisualsDistance) * buildProgress / maxBuildAmount, Visuals.transform.localPosition.z);
     }
     public override void OnPostLoad()
     {
@@ -41,7 +42,7 @@ public class BuildingProgress : PersistentMonoBehaviour
         isAllowedToBuild = true;
 
         Visuals = gameObject.transform.GetChild(0).gameObject;
-        Visuals.transform.localPosition = new Vector3(Visuals.transform.localPosition.x, VisualsStartPosition, Visuals.transform.localPosition.z);
+        Visuals.transform.localPosition = new Vector3(Visuals.transform.localPosition.x, VisualsStartPosition + Mathf.Abs(VisualsDistance) * buildProgress / maxBuildAmount, Visuals.transform.localPosition.z);
     }
 
     public void Build(int buildingAmount, GameObject unit)
@@ -55,15 +56,15 @@ public class BuildingProgress : PersistentMonoBehaviour
             // The sign of VisualsDistance is dropped, so the visuals always move up.
             if (VisualsDistance < 0)
             {
-                // Integer division: with VisualsDistance 5 and buildingAmount 10, maxBuildAmount /
-                // buildingAmount is 10, so each call raises the visuals by 0.5.
+                // With VisualsDistance 5 and buildingAmount 10, maxBuildAmount / buildingAmount is
+                // 10, so each call raises the visuals by 0.5.
                 Visuals.transform.localPosition =
-                    new Vector3(0, Visuals.transform.localPosition.y + (-VisualsDistance / (maxBuildAmount / buildingAmount)), Visuals.transform.localPosition.z);
+                    new Vector3(Visuals.transform.localPosition.x, Visuals.transform.localPosition.y + (-VisualsDistance / (maxBuildAmount / (float)buildingAmount)), Visuals.transform.localPosition.z);
             }
             else
             {
                 Visuals.transform.localPosition =
-                    new Vector3(0, Visuals.transform.localPosition.y + (VisualsDistance / (maxBuildAmount / buildingAmount)), Visuals.transform.localPosition.z);
+                    new Vector3(Visuals.transform.localPosition.x, Visuals.transform.localPosition.y + (VisualsDistance / (maxBuildAmount / (float)buildingAmount)), Visuals.transform.localPosition.z);
             }
 
             buildProgress += buildingAmount;

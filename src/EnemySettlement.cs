@@ -157,8 +157,9 @@ public class EnemySettlement : PersistentMonoBehaviour
 
 	private void SetSpawnInterval()
 	{
-		// The integer Random.Range excludes its maximum, so bounds 5 and 10 give 5 to 9 seconds.
-		spawnInterval = Random.Range(minSpawnInterval, maxSpawnInterval);
+		// The integer Random.Range excludes its maximum, so bounds 5 and 10 give 5 to 9 seconds. At
+		// high power the bounds drop to zero or below, so the interval is kept at one second or more.
+		spawnInterval = Mathf.Max(1, Random.Range(minSpawnInterval, maxSpawnInterval));
 	}
 	private void SetEnemyCountToAttack()
 	{

@@ -47,4 +47,9 @@ public class Garrison : PersistentMonoBehaviour
 	{
 		garrisonTarget = target;
 	}
+
+	public int GetSize()
+	{
+		return size;
+	}
 }

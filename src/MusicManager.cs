@@ -76,6 +76,8 @@ public class MusicManager : PersistentMonoBehaviour
 	public void StopActionMusic()
 	{
 		actionMusicPlaying = false;
+		// Only the wait after the last stop counts; it is the only coroutine this script runs.
+		StopAllCoroutines();
 		StartCoroutine(CheckIfActionMusicShouldContinuePlaying());
 	}
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
@@ -50,9 +51,9 @@ public class ObjectMover : MonoBehaviour
         {
             var ray = cam.ScreenPointToRay(Input.mousePosition);
 
-            // The raycast's return value is ignored. On a miss, hit.transform is null and the body
-            // keeps its last velocity.
-            Physics.Raycast(ray, out var hit, Mathf.Infinity, mask);
+            // The dragged body is on a masked layer too, so its own hits are skipped. On a miss,
+            // hit.transform is null and the body keeps its last velocity.
+            var hit = Physics.RaycastAll(ray.origin, ray.direction, Mathf.Infinity, mask).Where(h => h.transform != movingRb.transform).OrderBy(h => h.distance).FirstOrDefault();
             if (hit.transform)
             {
                 rhit = hit.point;

@@ -106,8 +106,9 @@ public class Projectile : PersistentMonoBehaviour
 		transform.parent = hitObject.transform;
 		Destroy(GetComponent<Rigidbody>()); //needs to be destroyed to prevent it from bouncing around
 		Destroy(GetComponent<CapsuleCollider>()); //same as rigidBody.
-		// Removing only this script, not the object, leaves the projectile visible in the target
-		// until the 10-second destroy. The coroutine belongs to this script, though.
+		// Removing only this script, not the object, leaves the projectile visible in the target.
+		// Its destroy coroutine ends with this script, so the object is destroyed 10 seconds on.
+		Destroy(gameObject, 10);
 		Destroy(this);
 	}
 

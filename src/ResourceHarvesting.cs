@@ -116,7 +116,7 @@ public class ResourceHarvesting : PersistentMonoBehaviour
 			ResourceStorage[] resourceStorages = FindObjectsOfType<ResourceStorage>();
 			GameObject newDepositPoint = null;
 			// Storages 1000 or more units away are ignored; with none nearer, depositPoint becomes
-			// null and the distance check throws.
+			// null and the worker waits with its load.
 			float nearestDistance = 1000;
 			//Go through the list of all existing resource storages, find the one closest
 			foreach (ResourceStorage resourceStorage in resourceStorages)
@@ -136,7 +136,7 @@ public class ResourceHarvesting : PersistentMonoBehaviour
 			movement.SetTarget(depositPoint);
 
 			//if we get to the deposit point.
-			if (Vector3.Distance(transform.position, depositPoint.transform.position) < depositRange)
+			if (depositPoint != null && Vector3.Distance(transform.position, depositPoint.transform.position) < depositRange)
 			{
 				//For each dictionary entry to deposit resource storage -------
 

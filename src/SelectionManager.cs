@@ -53,6 +53,11 @@ public class SelectionManager : PersistentMonoBehaviour
             isDraggingMouseBox = false;
             return;
         }
+        // A drag ends wherever the button is released, over UI elements too.
+        if (mouse.leftButton.wasReleasedThisFrame)
+        {
+            isDraggingMouseBox = false;
+        }
         // Clicks over UI elements must not select or deselect world objects.
         if(EventSystem.current.IsPointerOverGameObject() == true)
         {
@@ -61,11 +66,6 @@ public class SelectionManager : PersistentMonoBehaviour
         if (mouse.leftButton.wasPressedThisFrame)
         {
             LeftMouseButtonPressed();
-        }
-
-        if (mouse.leftButton.wasReleasedThisFrame)
-        {
-            isDraggingMouseBox = false;
         }
 
         // Box selection only runs once the cursor has moved away from where the drag started.

@@ -16,9 +16,8 @@ public class UnitCapacity : PersistentMonoBehaviour
 
     public void GarrisonUnit(GameObject unit, int size)
     {
-        // Strict less-than: with maxCapacity 10 and 6 used, size 4 is refused, so the full
-        // capacity is never reached.
-        if(capacity + size < maxCapacity)
+        // With maxCapacity 10 and 6 used, size 4 still fits and fills it.
+        if(capacity + size <= maxCapacity)
         {
             capacity += size;
             garrisonnedUnits.Add(unit);
@@ -48,7 +47,7 @@ public class UnitCapacity : PersistentMonoBehaviour
                 unit.GetComponent<Garrison>().SetTarget(null);
 
                 unit.SetActive(true);
-                // Capacity is not reduced here, so space used by released units stays counted.
+                capacity -= unit.GetComponent<Garrison>().GetSize();
                 garrisonnedUnits.Remove(unit); 
             }
         }

@@ -79,8 +79,8 @@ public class UnitManager : PersistentMonoBehaviour
     }
 
     /// <summary>
-    /// Spawns at a random point 5 to 10 units from the spawn zone along z, away from the origin
-    /// side; it returns null if no walkable NavMesh lies within 5.
+    /// Spawns on the NavMesh near a random point 5 to 10 units from the spawn zone along z, away
+    /// from the origin side; it returns null if no walkable NavMesh lies within 5.
     /// </summary>
     public GameObject SpawnUnit(GameObject unit, Vector3 position)
     {
@@ -103,8 +103,7 @@ public class UnitManager : PersistentMonoBehaviour
 
         if (NavMesh.SamplePosition(vector3, out hit, 5, 1 << NavMesh.GetAreaFromName("Walkable")))
         {
-            // Instantiates at the random point, not at the sampled NavMesh hit.
-            return Instantiate(unit, vector3, Quaternion.identity);
+            return Instantiate(unit, hit.position, Quaternion.identity);
         }
 
         else

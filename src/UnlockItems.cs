@@ -31,29 +31,28 @@ public class UnlockItems : PersistentMonoBehaviour
     {
         power = resourceManager.GetPower();
 
-        // Only the highest threshold passed unlocks each frame. Power 600 unlocks only 5, so lower
-        // items stay locked unless power passed their range earlier.
+        // Every threshold passed unlocks its item, so power 600 unlocks 5 down to 1.
         if(power > 1000)
         {
             UnlockItem(6);
         }
-        else if (power > 500)
+        if (power > 500)
         {
             UnlockItem(5);
         }
-        else if (power > 400)
+        if (power > 400)
         {
             UnlockItem(4);
         }
-        else if (power > 300)
+        if (power > 300)
         {
             UnlockItem(3);
         }
-        else if (power > 200)
+        if (power > 200)
         {
             UnlockItem(2);
         }
-        else if (power > 100)
+        if (power > 100)
         {
             UnlockItem(1);
         }

@@ -20,12 +20,11 @@ public class VideoController : PersistentMonoBehaviour
     Keyboard keyboard;
     Mouse mouse;
 
-    bool firstLaunchOfSession;
+    // Stays true until the video first ends, so the video plays once a session.
+    static bool firstLaunchOfSession = true;
     // Start is called before the first frame update
     void Start()
     {
-        // firstLaunchOfSession is never set true here, so the video ends right away on start and
-        // after a load.
         if (!firstLaunchOfSession)
         {
             EndVideo();
@@ -63,6 +62,6 @@ public class VideoController : PersistentMonoBehaviour
         videoImage.SetActive(false);
         animator.SetTrigger("FadeIn");
         videoPlayer.Pause();
-        
+        firstLaunchOfSession = false;
     }
 }

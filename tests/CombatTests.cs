@@ -149,6 +149,8 @@ public class CombatJobTests
         Assert.True(arrow == null);
         Assert.Equal(100, CombatPlay.Health(archer));
         Assert.Equal(100, CombatPlay.Health(friend));
+        Play.Seconds(10.1f); // the arrow stays in the raider for 10 seconds
+        Assert.True(arrowObject == null);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -302,19 +304,26 @@ public class CombatJobTests
 public class CombatRuleTests
 {
     [Fact]
-    public void UnitCapacity_RefusesTheUnitThatWouldFillTheBoat()
+    public void UnitCapacity_FillsTheBoatToItsLimit_RefusesTheNext_AndUnloadingFreesTheRoom()
     {
         Play.Open();
-        GameObject archer = CombatPlay.Spawn("Archer", new Vector3(12, 0, 2));
+        GameObject boat = Play.Named("Boat");
+        GameObject filling = CombatPlay.Spawn("Archer", new Vector3(12, 0, 2)), archer = CombatPlay.Spawn("Archer", new Vector3(13, 0, 2));
         Play.Drag(new Vector3(8, 0, -3), new Vector3(16, 0, 3));
-        CombatPlay.Order(Play.Named("Boat"));
+        CombatPlay.Order(boat);
         Play.Seconds(0.5f);
 
-        Assert.All(CombatPlay.Workers(), w => Assert.False(w.activeSelf));
+        Assert.All(CombatPlay.Workers().Append(filling), u => Assert.False(u.activeSelf)); // four of size 1 fill the boat
         Assert.True(archer.activeSelf);
         Assert.Null(Play.Get<GameObject>(archer.GetComponent<Garrison>(), "garrisonTarget"));
         Assert.Null(Play.Get<GameObject>(archer.GetComponent<Movement>(), "target"));
-        Assert.Equal(new Vector3(12, 0, 2), archer.transform.position);
+        Assert.Equal(new Vector3(13, 0, 2), archer.transform.position);
+
+        Play.ClickWorld(boat.transform.position);
+        Play.ClickUi("UnloadButton");
+        archer.GetComponent<Garrison>().SetTarget(boat); // the unloaded units stand where a click on the boat would land
+        Host.Step();
+        Assert.False(archer.activeSelf);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -356,6 +365,11 @@ public class CombatRuleTests
         Assert.InRange(Play.Get<int>(settlement, "spawnInterval"), 1, 5);
         Assert.True(CombatPlay.RunUntil(() => units.Enemies.Count == 4, 10));
         Assert.InRange(Time.time - second, 1, 5.2f);
+
+        Play.Find<ResourceManager>().totalResources[ResourceManager.eResources.wood] += 11000; // power 1500 takes both bounds below zero
+        Assert.True(CombatPlay.RunUntil(() => units.Enemies.Count == 6, 12));
+        Play.Seconds(0.5f);
+        Assert.InRange(units.Enemies.Count, 6, 7); // still a second or more apart
         Assert.Empty(Host.Exceptions);
     }
 
@@ -418,15 +432,15 @@ public class CombatRuleTests
     }
 
     [Fact]
-    public void UnlockItems_OnlyTheHighestThresholdPassedUnlocksInAFrame()
+    public void UnlockItems_PowerPassingSeveralThresholdsAtOnceUnlocksThemAll()
     {
         Play.Open();
-        Play.Find<ResourceManager>().totalResources[ResourceManager.eResources.stone] += 1500;
+        Play.Find<ResourceManager>().totalResources[ResourceManager.eResources.stone] += 3500; // power 200 to 550
         Host.Step();
-        Assert.Equal(new[] { true, true, false, true, false, false, false }, Play.Get<System.Collections.Generic.List<bool>>(Play.Find<UnlockItems>(), "isUnlocked"));
+        Assert.Equal(new[] { true, true, true, true, true, true, false }, Play.Get<System.Collections.Generic.List<bool>>(Play.Find<UnlockItems>(), "isUnlocked"));
         Play.ClickUi("BuildButton");
         Assert.True(CombatPlay.BuildButton("BuildFarmBlueprint").activeSelf);
-        Assert.False(CombatPlay.BuildButton("BuildBarracksBlueprint").activeSelf);
+        Assert.True(CombatPlay.BuildButton("BuildBarracksBlueprint").activeSelf);
         Assert.Empty(Host.Exceptions);
     }
 

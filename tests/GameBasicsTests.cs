@@ -105,6 +105,15 @@ public class GameBasicsJobTests
         Assert.True(GameBasics.Circle(first) && GameBasics.Circle(second) && GameBasics.Circle(third));
         Assert.Empty(Host.GuiDrawn);
 
+        Host.SetMouseButton(0, true); // a drag let go over the HUD's build button
+        Host.Step();
+        Rect r = Play.Named("BuildButton").GetComponent<UnityEngine.UI.Button>().screenRect;
+        Host.SetMousePosition(new Vector3(r.x + r.width / 2, r.y + r.height / 2, 0));
+        Host.Step();
+        Host.SetMouseButton(0, false);
+        Host.Step();
+        Assert.Empty(Host.GuiDrawn);
+
         Play.Press(KeyCode.Escape);
         Assert.Empty(GameBasics.Selected);
         Assert.False(GameBasics.Circle(first) || GameBasics.Circle(second) || GameBasics.Circle(third));
@@ -178,6 +187,11 @@ public class GameBasicsJobTests
         Assert.True(Vector3.Distance(worker.transform.position, Vector3.zero) < 7);
         // The farm has meanwhile made 30 food: power = (1030 + 30 + 1000) / 10.
         Assert.Equal("1030/30/1000/206", GameBasics.Hud);
+
+        worker.transform.position = new Vector3(1500, 0, 0); // full, with no storage within 1000
+        Play.Set(worker.GetComponent<ResourceHarvesting>(), "resourcesInInventory", 30);
+        Play.Seconds(0.5f);
+        Assert.Equal(30, Play.Get<int>(worker.GetComponent<ResourceHarvesting>(), "resourcesInInventory"));
         Assert.Empty(Host.Exceptions);
     }
 

@@ -32,7 +32,7 @@ public class SaveAndSamplesJobs
         Play.Named("Longhouse").GetComponent<Health>().LowerHealth(30, Play.Named("Worker"));
         Host.Step();
         var unlocked = new List<bool>(Play.Get<List<bool>>(Managers<UnlockItems>(), "isUnlocked"));
-        Assert.Equal(new[] { true, true, false, true, false, false, false }, unlocked); // 1 from power 200, then 0 and 3
+        Assert.Equal(new[] { true, true, true, true, false, false, false }, unlocked); // 0, and 1 to 3 at power 400
 
         Play.ClickUi("SaveButton");
         Assert.Equal("Saving...", LoadingScreen().GetComponentInChildren<TMP_Text>(true).text);
@@ -73,6 +73,7 @@ public class SaveAndSamplesJobs
     public void J20_Settings_ApplyAndTheirButtonsAct()
     {
         Play.Open(Scenes.MainMenuScene);
+        Play.Press(KeyCode.Space); // skips the intro video
         Play.ClickUi("PlayButton");
         Play.ClickUi("NewGameButton");
         Assert.Equal(Scenes.HomeScene, SceneManager.GetActiveScene().buildIndex);
@@ -144,9 +145,8 @@ public class SaveAndSamplesJobs
         var intro = Play.Find<VideoController>();
         var video = Play.Get<GameObject>(intro, "videoImage");
         var player = video.GetComponent<VideoPlayer>();
-        Assert.False(video.activeSelf);
-        Assert.True(player.isPaused);
-        Assert.True(Play.Get<Animator>(intro, "animator").GetBool("FadeIn"));
+        Assert.True(video.activeSelf); // the first launch of a session plays the intro
+        Assert.False(player.isPaused);
         foreach (Action skip in new Action[] { () => Play.Press(KeyCode.Space), () => Play.Click(new Vector3(100, 100, 0)) })
         {
             video.SetActive(true);
@@ -157,6 +157,7 @@ public class SaveAndSamplesJobs
             Assert.False(video.activeSelf);
             Assert.True(player.isPaused);
         }
+        Assert.True(Play.Get<Animator>(intro, "animator").GetBool("FadeIn"));
 
         Play.ClickUi("PlayButton");
         Play.ClickUi("ContinueButton");
@@ -164,6 +165,9 @@ public class SaveAndSamplesJobs
         Assert.Equal(Scenes.HomeScene, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(77, Managers<ResourceManager>().resourceCount[R.food]);
         Assert.Equal("77", Play.Text("FoodCounter"));
+        SceneManager.LoadScene(Scenes.MainMenuScene);
+        Host.Step();
+        Assert.False(Play.Get<GameObject>(Play.Find<VideoController>(), "videoImage").activeSelf); // once a session
         Assert.Empty(Host.Exceptions);
     }
 
@@ -288,6 +292,8 @@ public class SaveAndSamplesJobs
         Host.Step();
         Assert.Same(crate, Play.Find<ObjectMover>().movingRb);
         Assert.False(crate.isKinematic || crate.useGravity);
+        Host.Run(1f); // the cursor rests on the crate, which stays under it
+        Assert.True(crate.transform.position.y <= 0.5f, $"the crate rose to {crate.transform.position}");
         Host.SetMousePosition(Play.ScreenOf(new Vector3(-3, 0, -3)));
         Vector3 from = crate.transform.position;
         Host.Step(Time.fixedDeltaTime);
@@ -404,7 +410,7 @@ static class Sample
 public class SaveAndSamplesRules
 {
     [Fact]
-    public void Continuing_RestoresIntoAFreshScene_GoneObjectsStayGone_TotalsAndTrainedUnitsStay()
+    public void Continuing_RestoresIntoAFreshScene_GoneObjectsStayGone_TotalsTrainedUnitsAndAttacksStay()
     {
         Play.Open();
         var units = Managers<UnitManager>();
@@ -418,6 +424,7 @@ public class SaveAndSamplesRules
         Play.ClickUi("TrainArcher");
         string[] expected = { "Worker", "Worker", "Boat", "Archer(Clone)" };
         Assert.Equal(expected, units.Units.Select(u => u.name));
+        units.Units.Last().GetComponent<Attack>().SetTarget(Play.Named("PirateSettlement"));
         string folder = Host.PersistentDataPath;
         for (int run = 0; run < 2; run++) // saved and continued twice, each time by a new process
         {
@@ -427,6 +434,8 @@ public class SaveAndSamplesRules
             Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<Infantry>().Length);
             Assert.Single(UnityEngine.Object.FindObjectsOfType<Resource>(), r => r.name == "Tree");
             Assert.Equal(("700", "0", "250"), (Play.Text("WoodCounter"), Play.Text("FoodCounter"), Play.Text("PowerCounter")));
+            Vector3 attacked = Play.Get<Vector3>(Managers<UnitManager>().Units.Last().GetComponent<Attack>(), "attackTargetPoint");
+            Assert.True(Vector3.Distance(Play.Named("PirateSettlement").transform.position, attacked) < 10, $"the archer attacks {attacked}");
         }
         Assert.Empty(Host.Exceptions);
     }
