@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using ZSerializer;
-using static UnityEngine.GraphicsBuffer;
 
 public class AgroRange : PersistentMonoBehaviour
 {

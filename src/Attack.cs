@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.UIElements;
 using ZSerializer;
-using Vector3 = UnityEngine.Vector3;
 
 public class Attack : PersistentMonoBehaviour
 {

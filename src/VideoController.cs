@@ -1,7 +1,5 @@
-using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.InputSystem;
-using UnityEngine.UIElements;
 using UnityEngine.Video;
 using ZSerializer;
 
