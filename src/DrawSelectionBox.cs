@@ -67,15 +67,15 @@ public class DrawSelectionBox
         // Uses Camera.main rather than the camera argument for the x and y, which matters only if
         // they differ.
         var viewportPosition1 = Camera.main.ScreenToViewportPoint(screenPosition1);
-        var viewPortPosition2 = Camera.main.ScreenToViewportPoint(screenPosition2);
-        var minposition = Vector3.Min(viewportPosition1, viewPortPosition2);
-        var maxposition = Vector3.Max(viewportPosition1, viewPortPosition2);
+        var viewportPosition2 = Camera.main.ScreenToViewportPoint(screenPosition2);
+        var minPosition = Vector3.Min(viewportPosition1, viewportPosition2);
+        var maxPosition = Vector3.Max(viewportPosition1, viewportPosition2);
         // Depth covers the whole clip range so only x and y limit what counts as inside.
-        minposition.z = camera.nearClipPlane;
-        maxposition.z = camera.farClipPlane;
+        minPosition.z = camera.nearClipPlane;
+        maxPosition.z = camera.farClipPlane;
 
         var bounds = new Bounds();
-        bounds.SetMinMax(minposition, maxposition);
+        bounds.SetMinMax(minPosition, maxPosition);
         return bounds;
     }
 }

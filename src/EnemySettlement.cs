@@ -17,10 +17,10 @@ public class EnemySettlement : PersistentMonoBehaviour
 	[SerializeField]
 	private GameObject spawnZone;
 	private int maxBaseSpawnInterval = 10;//add +/- power/100
-	private int minBaseSpawnInterval = 05;//add +/- power/100
+	private int minBaseSpawnInterval = 5;//add +/- power/100
 	private int spawnInterval = 0;
 	private int maxSpawnInterval = 10;
-	private int minSpawnInterval = 05;
+	private int minSpawnInterval = 5;
 	[SerializeField]
 	private int enemyCountToAttack;
 	private List<GameObject> enemies = new List<GameObject>();

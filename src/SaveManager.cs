@@ -10,7 +10,7 @@ public class SaveManager : PersistentMonoBehaviour, IZSerializable
 {
     [SerializeField] private GameObject loadingScreen;
     private SceneChanger sceneChanger;
-    private bool iswaiting = false;
+    private bool isWaiting = false;
     // Start is called before the first frame update
     async void Start()
     {

@@ -174,10 +174,10 @@ public class SelectionManager : PersistentMonoBehaviour
 
             if (results.Count == 0)
             {
-                RaycastHit ray;
-                if(Physics.Raycast(clickRay, out ray, 100000))
+                RaycastHit groundHit;
+                if(Physics.Raycast(clickRay, out groundHit, 100000))
                 {
-                    if (ray.collider.gameObject.layer == 7)
+                    if (groundHit.collider.gameObject.layer == 7)
                     {
                         uiManager.DeselectAllObjectUI();
                         if (selectedBuilding != null)

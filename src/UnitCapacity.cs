@@ -12,7 +12,7 @@ public class UnitCapacity : PersistentMonoBehaviour
     private int maxCapacity;
 
     private int capacity = 0;
-    private List<GameObject> garrisonnedUnits = new List<GameObject>();
+    private List<GameObject> garrisonedUnits = new List<GameObject>();
 
     public void GarrisonUnit(GameObject unit, int size)
     {
@@ -20,7 +20,7 @@ public class UnitCapacity : PersistentMonoBehaviour
         if(capacity + size <= maxCapacity)
         {
             capacity += size;
-            garrisonnedUnits.Add(unit);
+            garrisonedUnits.Add(unit);
             unit.SetActive(false);
         }
         else
@@ -34,7 +34,7 @@ public class UnitCapacity : PersistentMonoBehaviour
     public void UnLoadUnits()
     {
         // Iterates over a copy because units are removed inside the loop.
-        foreach(GameObject unit in garrisonnedUnits.ToArray())
+        foreach(GameObject unit in garrisonedUnits.ToArray())
         {
             Debug.Log("area: " + NavMesh.GetAreaFromName("Walkable"));
             NavMeshHit hit;
@@ -48,7 +48,7 @@ public class UnitCapacity : PersistentMonoBehaviour
 
                 unit.SetActive(true);
                 capacity -= unit.GetComponent<Garrison>().GetSize();
-                garrisonnedUnits.Remove(unit); 
+                garrisonedUnits.Remove(unit); 
             }
         }
     }

@@ -98,10 +98,10 @@ public class UnitManager : PersistentMonoBehaviour
 
         // Example: for z = 20 the range is 15 to 10, shifted toward 0; for z = -20 it is -15 to
         // -10.
-        Vector3 vector3 = new Vector3(Random.Range(position.x - 5, position.x + 5), position.y, Random.Range(position.z - 5*invertPosZ, position.z - 10*invertPosZ));
+        Vector3 randomPosition = new Vector3(Random.Range(position.x - 5, position.x + 5), position.y, Random.Range(position.z - 5*invertPosZ, position.z - 10*invertPosZ));
         NavMeshHit hit;
 
-        if (NavMesh.SamplePosition(vector3, out hit, 5, 1 << NavMesh.GetAreaFromName("Walkable")))
+        if (NavMesh.SamplePosition(randomPosition, out hit, 5, 1 << NavMesh.GetAreaFromName("Walkable")))
         {
             return Instantiate(unit, hit.position, Quaternion.identity);
         }
