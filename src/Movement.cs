@@ -44,9 +44,6 @@ public class Movement : PersistentMonoBehaviour
 			}
 			agent.ResetPath();
 		}
-		else
-		{
-		}
 	}
 
 	public void SetTargetWithoutResetting(GameObject newTarget)

@@ -45,10 +45,6 @@ public class Projectile : PersistentMonoBehaviour
 			// afterwards.
 			transform.position += Time.deltaTime * projectileSpeed * transform.forward; //moves the projectile towards the assigned target.
 		}
-
-		if (target == null)
-		{
-		}
 	}
 
 	//if projectile hits enemy or unit it should deal damage and stick to it.

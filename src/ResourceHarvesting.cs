@@ -44,8 +44,8 @@ public class ResourceHarvesting : PersistentMonoBehaviour
 			timeTillDamage = humanAnimation.GetTimeTillDamage();
 		}
 		resourceManager = FindObjectOfType<ResourceManager>();
-		// Presumably fills in a key for every resource type; the += in HarvestResources relies on
-		// those keys being present.
+		// Fills in a key for every resource type; the += in HarvestResources relies on those keys
+		// being present.
 		resourceCount = resourceManager.MakeDictionary(resourceCount);
 	}
 

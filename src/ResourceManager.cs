@@ -22,7 +22,7 @@ public class ResourceManager : PersistentMonoBehaviour
     /// </summary>
     public Dictionary<eResources, int> resourceCount = new Dictionary<eResources, int>();
     /// <summary>
-    /// Lifetime totals, only ever added to by the code shown, which keeps power from dropping.
+    /// Lifetime totals, only ever added to, which keeps power from dropping.
     /// </summary>
     public Dictionary<eResources, int> totalResources = new Dictionary<eResources, int>();
     [NonZSerialized]

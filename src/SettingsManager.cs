@@ -322,8 +322,8 @@ public class SettingsManager : PersistentMonoBehaviour
     }
 
     /// <summary>
-    /// Loads the main menu after a save only when goToMainMenu is set; the shown code only ever
-    /// sets it to false.
+    /// Loads the main menu after a save only when goToMainMenu is set; nothing sets it to true, so
+    /// ReturnToMainMenu loads the menu itself.
     /// </summary>
     public override void OnPostSave()
     {
