@@ -1,5 +1,5 @@
-// Combat, the enemy AI, the end of the game, unlocks, cost tooltips and sounds (jobs J10 to J18),
-// played in the game scene as a player plays them.
+// Combat, the enemy AI, the end of the game, unlocks, cost tooltips and sounds, played in the game
+// scene as a player plays them.
 using System;
 using System.IO;
 using System.Linq;
@@ -76,7 +76,7 @@ static class CombatPlay
 public class CombatJobTests
 {
     [Fact]
-    public void J10_Garrison_SelectedUnitsBoardTheBoatAndUnloadAtIt()
+    public void Garrison_SelectedUnitsBoardTheBoatAndUnloadAtIt()
     {
         Play.Open();
         GameObject boat = Play.Named("Boat");
@@ -101,7 +101,7 @@ public class CombatJobTests
     }
 
     [Fact]
-    public void J11_Melee_AttackerHitsOnCooldownVictimStrikesBackAndDiesOutOfTheLists()
+    public void Melee_AttackerHitsOnCooldownVictimStrikesBackAndDiesOutOfTheLists()
     {
         CombatPlay.OpenWithWorkers(1);
         GameObject worker = CombatPlay.Workers()[0];
@@ -129,7 +129,7 @@ public class CombatJobTests
     }
 
     [Fact]
-    public void J12_Ranged_ArcherShootsAnArrowThatHurtsOnlyTheEnemy()
+    public void Ranged_ArcherShootsAnArrowThatHurtsOnlyTheEnemy()
     {
         CombatPlay.OpenWithWorkers(1);
         GameObject friend = CombatPlay.Workers()[0];
@@ -155,7 +155,7 @@ public class CombatJobTests
     }
 
     [Fact]
-    public void J13_Agro_IdleUnitAndEnemyPickEachOther()
+    public void Agro_IdleUnitAndEnemyPickEachOther()
     {
         CombatPlay.OpenWithWorkers(1);
         GameObject worker = CombatPlay.Workers()[0];
@@ -172,7 +172,7 @@ public class CombatJobTests
     }
 
     [Fact]
-    public void J14_EnemyAI_SettlementSpawnsWanderingRaidersThenSendsThemAtTheLonghouse()
+    public void EnemyAI_SettlementSpawnsWanderingRaidersThenSendsThemAtTheLonghouse()
     {
         Play.Open();
         var settlement = Play.Find<EnemySettlement>();
@@ -201,7 +201,7 @@ public class CombatJobTests
     }
 
     [Fact]
-    public void J15_WinAndLoss_DestroyingTheLastEnemySettlementIsVictory()
+    public void WinAndLoss_DestroyingTheLastEnemySettlementIsVictory()
     {
         Play.Open();
         Play.ClickUi("SaveButton");
@@ -228,7 +228,7 @@ public class CombatJobTests
     }
 
     [Fact]
-    public void J16_Unlocks_ProductionPowerUnlocksBuildButtons()
+    public void Unlocks_ProductionPowerUnlocksBuildButtons()
     {
         Play.Open();
         Play.ClickUi("BuildButton");
@@ -249,7 +249,7 @@ public class CombatJobTests
     }
 
     [Fact]
-    public void J17_CostTooltips_CountersShowCostsAndPanelFollowsThePointer()
+    public void CostTooltips_CountersShowCostsAndPanelFollowsThePointer()
     {
         Play.Open();
         Play.ClickUi("BuildButton");
@@ -274,7 +274,7 @@ public class CombatJobTests
     }
 
     [Fact]
-    public void J18_MusicAndSounds_FightMusicComesAndGoesAndGameSoundsPlay()
+    public void MusicAndSounds_FightMusicComesAndGoesAndGameSoundsPlay()
     {
         CombatPlay.OpenWithWorkers(0);
         Assert.Equal("Village", CombatPlay.Music.clip.name);

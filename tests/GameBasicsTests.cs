@@ -1,6 +1,5 @@
-// The game's basic jobs (J1-J9 of shared/JOBS.md) driven as a player drives them, and the rules
-// those jobs rest on: scene 1 built by example/, input set on the stand-in, frames run, results read
-// from the scene.
+// The game's basic jobs driven as a player drives them, and the rules those jobs rest on: scene 1
+// built by example/, input set on the stand-in, frames run, results read from the scene.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -45,7 +44,7 @@ static class GameBasics
 public class GameBasicsJobTests
 {
     [Fact]
-    public void J1_Start_HudShowsStartingResourcesAndPower()
+    public void Start_HudShowsStartingResourcesAndPower()
     {
         Play.Open();
         Host.Step();
@@ -56,7 +55,7 @@ public class GameBasicsJobTests
     }
 
     [Fact]
-    public void J2_Camera_PansWithAxesZoomsWithWheelAndDragsWithMiddleButton()
+    public void Camera_PansWithAxesZoomsWithWheelAndDragsWithMiddleButton()
     {
         Play.Open();
         Camera camera = Camera.main;
@@ -89,7 +88,7 @@ public class GameBasicsJobTests
     }
 
     [Fact]
-    public void J3_Selection_ClickSelectsDragBoxSelectsAllEscapeDeselects()
+    public void Selection_ClickSelectsDragBoxSelectsAllEscapeDeselects()
     {
         Play.Open();
         GameObject first = GameBasics.Worker(10), second = GameBasics.Worker(12), third = GameBasics.Worker(14);
@@ -121,7 +120,7 @@ public class GameBasicsJobTests
     }
 
     [Fact]
-    public void J4_BuildingAndBoatSelection_OpenTheirPanelsAndGroundClosesThem()
+    public void BuildingAndBoatSelection_OpenTheirPanelsAndGroundClosesThem()
     {
         Play.Open();
         GameObject longhouse = Play.Named("Longhouse"), boat = Play.Named("Boat");
@@ -147,7 +146,7 @@ public class GameBasicsJobTests
     }
 
     [Fact]
-    public void J5_MoveOrder_RightClickOnGroundWalksSelectedUnitsThere()
+    public void MoveOrder_RightClickOnGroundWalksSelectedUnitsThere()
     {
         Play.Open();
         GameObject worker = GameBasics.Worker(10);
@@ -166,7 +165,7 @@ public class GameBasicsJobTests
     }
 
     [Fact]
-    public void J6_Harvest_WorkerEmptiesTreeAndDepositsAtLonghouse()
+    public void Harvest_WorkerEmptiesTreeAndDepositsAtLonghouse()
     {
         Play.Open();
         GameObject worker = GameBasics.Worker(14);
@@ -196,7 +195,7 @@ public class GameBasicsJobTests
     }
 
     [Fact]
-    public void J7_Production_FarmAddsTenFoodEveryFiveSeconds()
+    public void Production_FarmAddsTenFoodEveryFiveSeconds()
     {
         Play.Open();
 
@@ -210,7 +209,7 @@ public class GameBasicsJobTests
     }
 
     [Fact]
-    public void J8_Build_PlaceStorehouseBlueprintAndWorkersFinishIt()
+    public void Build_PlaceStorehouseBlueprintAndWorkersFinishIt()
     {
         Play.Open();
         GameObject screen = GameBasics.BuildingScreen;
@@ -253,7 +252,7 @@ public class GameBasicsJobTests
     }
 
     [Fact]
-    public void J9_Train_WorkerSpawnsNearLonghouseSpawnZoneAndRegisters()
+    public void Train_WorkerSpawnsNearLonghouseSpawnZoneAndRegisters()
     {
         Play.Open();
         int before = GameBasics.Units.Count;

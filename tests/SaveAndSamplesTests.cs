@@ -1,5 +1,5 @@
-// The save jobs of the game (J19 to J21) and the save library's sample scripts (J22 to J26), played
-// as a player plays them, then the rules those jobs rest on.
+// The save jobs of the game and the save library's sample scripts, played as a player plays them,
+// then the rules those jobs rest on.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,7 +17,7 @@ using R = ResourceManager.eResources;
 public class SaveAndSamplesJobs
 {
     [Fact]
-    public void J19_SaveGame_ThenTheSceneStartsWhereItWasSaved()
+    public void SaveGame_ThenTheSceneStartsWhereItWasSaved()
     {
         Play.Open();
         using var log = new LogLines();
@@ -70,7 +70,7 @@ public class SaveAndSamplesJobs
     }
 
     [Fact]
-    public void J20_Settings_ApplyAndTheirButtonsAct()
+    public void Settings_ApplyAndTheirButtonsAct()
     {
         Play.Open(Scenes.MainMenuScene);
         Play.Press(KeyCode.Space); // skips the intro video
@@ -136,7 +136,7 @@ public class SaveAndSamplesJobs
     }
 
     [Fact]
-    public void J21_MainMenu_ContinuesTheSavedGame_AndTheIntroVideoEnds()
+    public void MainMenu_ContinuesTheSavedGame_AndTheIntroVideoEnds()
     {
         Play.Open();
         Managers<ResourceManager>().resourceCount[R.food] = 77;
@@ -172,7 +172,7 @@ public class SaveAndSamplesJobs
     }
 
     [Fact]
-    public void J22_SaveLevel_ListsALoadButtonPerLevel_WhichLoadsItUnderItsParent()
+    public void SaveLevel_ListsALoadButtonPerLevel_WhichLoadsItUnderItsParent()
     {
         Sample.Open(() =>
         {
@@ -224,7 +224,7 @@ public class SaveAndSamplesJobs
     }
 
     [Fact]
-    public void J23_BallMover_PushesAlongTheTurnedAxes_AndComesBackFromTheFall()
+    public void BallMover_PushesAlongTheTurnedAxes_AndComesBackFromTheFall()
     {
         Rigidbody ball = Sample.OpenWith(() => Sample.Body("Ball", Vector3.zero, false).gameObject.AddComponent<BallMover>()).GetComponent<Rigidbody>();
         Host.SetAxis("Horizontal", 1);
@@ -242,7 +242,7 @@ public class SaveAndSamplesJobs
     }
 
     [Fact]
-    public void J24_Pin_CountsEachHit_AndFadesFromCyanOver120Frames()
+    public void Pin_CountsEachHit_AndFadesFromCyanOver120Frames()
     {
         Pin pin = null;
         Rigidbody ball = null;
@@ -268,7 +268,7 @@ public class SaveAndSamplesJobs
     }
 
     [Fact]
-    public void J25_Anchor_FollowsItsNodesRightEdge()
+    public void Anchor_FollowsItsNodesRightEdge()
     {
         Transform node = Sample.OpenWith(() => Sample.Level(1).GetChild(0));
         Transform anchor = Play.Find<Anchor>().transform;
@@ -284,7 +284,7 @@ public class SaveAndSamplesJobs
     }
 
     [Fact]
-    public void J26_ObjectMover_DragsAGrabbedBodyToTheCursor_AndDropsIt()
+    public void ObjectMover_DragsAGrabbedBodyToTheCursor_AndDropsIt()
     {
         Rigidbody crate = Sample.OpenWith(() => Sample.MoverScene(9));
         Host.SetMousePosition(Play.ScreenOf(new Vector3(3, 1, 3)));
