@@ -46,10 +46,7 @@ public class BuildingProgress : PersistentMonoBehaviour
     public void Build(int buildingAmount, GameObject unit)
     {
         // Calls after completion do nothing.
-        if (buildProgress >= maxBuildAmount)
-        {
-        }
-        else
+        if (buildProgress < maxBuildAmount)
         {
             // The sign of VisualsDistance is dropped, so the visuals always move up.
             if (VisualsDistance < 0)
@@ -72,9 +69,7 @@ public class BuildingProgress : PersistentMonoBehaviour
                 buildingCompletedAudio.Play();
                 // The finished building takes the blueprint visuals' position and rotation,
                 // including any R-key turns.
-                Instantiate(building,
-                    new Vector3(bpVisuals.transform.position.x, bpVisuals.transform.position.y,
-                        bpVisuals.transform.position.z), bpVisuals.transform.rotation);
+                Instantiate(building, bpVisuals.transform.position, bpVisuals.transform.rotation);
                 unit.GetComponent<Build>().SetTarget(null);
                 unit.GetComponent<Movement>().SetTarget(null);
 
